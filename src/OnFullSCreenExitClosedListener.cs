@@ -1,0 +1,4 @@
+/// <summary>
+/// Told when the full-screen exit ad is closed.
+/// </summary>
+public delegate void OnFullSCreenExitClosedListener();
