@@ -67,6 +67,7 @@ public class EnemyControler : MonoBehaviour
     void FixedUpdate()
     {
         showCenterOfMass();
+        AIcarMove();
         // Only slots below holoNum are driven, and empty slots are skipped.
         for (int i = 0; i < AssembleCenter.holoNum; i++)
         {

@@ -35,7 +35,7 @@ public class UI_battleButton : UI_myButton
     {
     }
 
-    void awake()
+    void Awake()
     {
         buttonIsPressed = false;
 
@@ -133,6 +133,8 @@ public class UI_battleButton : UI_myButton
             }
 
             buttonIsPressed = true;
+            GameLogicControl.getInstance().getbuttonDictionary()[gameObject.name].setButtonPressedForOnce(true);
+            GameLogicControl.getInstance().getbuttonDictionary()[gameObject.name].setHold(true);
             TypeChooseIconScale(button.transform, 0.1f, new Vector3(0.9f, 0.9f, 0.9f));
 
             // A press starts the cooldown at once and blocks further presses until it ends.
@@ -143,6 +145,7 @@ public class UI_battleButton : UI_myButton
         else
         {
             buttonIsPressed = false;
+            GameLogicControl.getInstance().getbuttonDictionary()[gameObject.name].setHold(false);
             TypeChooseIconScale(button.transform, 0.1f, Vector3.one);
         }
     }
