@@ -130,14 +130,14 @@ public class MyStoreManager : MonoBehaviour
             // Chest id combines the stage and chest level: with stage 2 and slot 1 it is 2*7+5 =
             // 19.
             int chestIndex = MyGameData.stage * BONUS_ITEM_COUNT + goodsChest[num];
-            // Logs the chest attempt as 1..3 and, after payment succeeds, logs again as 4..6.
-            Platform.Flurry_store_chest(num + 1);
+            // Logs the chest attempt as 0..2 and, after payment succeeds, logs again as 3..5.
+            Platform.Flurry_store_chest(num);
             // Diamonds are deducted and saved before the chest is created and opened.
             if (MyGameData.diamond >= priceChest[num])
             {
                 MyGameData.addDiamond(-1 * priceChest[num]);
                 MyPrefsControl.writePlayerInfo();
-                Platform.Flurry_store_chest(num + 1 + 3);
+                Platform.Flurry_store_chest(num + 3);
                 MyGameData.newChest = new Chest(chestIndex, 0, BoxState.canBeOpened);
                 MyGameData.newChest.openBox();
                 UI_main.instance.ui_newBox.showNewRewardChest(ref MyGameData.newChest);

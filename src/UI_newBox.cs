@@ -225,7 +225,7 @@ public class UI_newBox : MonoBehaviour
     void showRewardItemUI(PlayerItemData data)
     {
 
-        if (!MyGameData.isSmallPhone)
+        if (!Platform.isSmallPhone)
         {
             Debug.Log("showRewardItemUI: "+data);
             int texiaoIndex = -1;
