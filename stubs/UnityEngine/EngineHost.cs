@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 
 namespace UnityEngine
 {
@@ -158,7 +159,7 @@ namespace UnityEngine
             Resources.cache.Clear();
             LayerMask.layers.Clear();
             PlayerPrefs.values = null;
-            if (!keepPrefs) File.Delete(PlayerPrefs.FilePath);
+            if (!keepPrefs && File.Exists(PlayerPrefs.FilePath)) File.Delete(PlayerPrefs.FilePath);
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 if (a == typeof(Object).Assembly || a.IsDynamic) continue;
@@ -167,8 +168,15 @@ namespace UnityEngine
                 foreach (Type t in types.Where(t => !t.ContainsGenericParameters))
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                // Reflection will not run a type initializer twice, so it is called from IL.
                 foreach (Type t in types.Where(t => !t.ContainsGenericParameters && t.TypeInitializer != null))
-                    t.TypeInitializer.Invoke(null, null);
+                {
+                    DynamicMethod rerun = new DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+                    ILGenerator il = rerun.GetILGenerator();
+                    il.Emit(OpCodes.Call, t.TypeInitializer);
+                    il.Emit(OpCodes.Ret);
+                    rerun.Invoke(null, null);
+                }
             }
         }
 
