@@ -6,6 +6,8 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
     public float duration;
+    public Vector3 from;
+    public Vector3 to;
     private float elapsed;
     private Action onFinished;
 
@@ -14,13 +16,15 @@ public abstract class UITweener : MonoBehaviour
         onFinished = callback;
     }
 
-    protected abstract void OnUpdate(float factor);
+    protected abstract Vector3 value { get; set; }
 
-    protected static T Begin<T>(GameObject go, float duration) where T : UITweener
+    protected static T Begin<T>(GameObject go, float duration, Vector3 target) where T : UITweener
     {
         T tween = go.GetComponent<T>();
         if (tween == null) tween = go.AddComponent<T>();
         tween.duration = duration;
+        tween.from = tween.value;
+        tween.to = target;
         tween.elapsed = 0;
         tween.onFinished = null;
         tween.enabled = true;
@@ -31,7 +35,7 @@ public abstract class UITweener : MonoBehaviour
     {
         elapsed += Time.deltaTime;
         float factor = duration > 0 ? Mathf.Clamp01(elapsed / duration) : 1;
-        OnUpdate(factor);
+        value = Vector3.Lerp(from, to, factor);
         if (factor < 1) return;
         enabled = false;
         if (onFinished != null) onFinished();
@@ -40,38 +44,28 @@ public abstract class UITweener : MonoBehaviour
 
 public class TweenScale : UITweener
 {
-    public Vector3 from;
-    public Vector3 to;
-
-    protected override void OnUpdate(float factor)
+    protected override Vector3 value
     {
-        transform.localScale = Vector3.Lerp(from, to, factor);
+        get { return transform.localScale; }
+        set { transform.localScale = value; }
     }
 
     public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
     {
-        TweenScale tween = Begin<TweenScale>(go, duration);
-        tween.from = go.transform.localScale;
-        tween.to = scale;
-        return tween;
+        return Begin<TweenScale>(go, duration, scale);
     }
 }
 
 public class TweenPosition : UITweener
 {
-    public Vector3 from;
-    public Vector3 to;
-
-    protected override void OnUpdate(float factor)
+    protected override Vector3 value
     {
-        transform.localPosition = Vector3.Lerp(from, to, factor);
+        get { return transform.localPosition; }
+        set { transform.localPosition = value; }
     }
 
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
     {
-        TweenPosition tween = Begin<TweenPosition>(go, duration);
-        tween.from = go.transform.localPosition;
-        tween.to = pos;
-        return tween;
+        return Begin<TweenPosition>(go, duration, pos);
     }
 }
