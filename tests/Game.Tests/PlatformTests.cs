@@ -167,5 +167,6 @@ public class PlatformTests : GameTest
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, png[0..4]);
         Assert.Equal(960, png[16] << 24 | png[17] << 16 | png[18] << 8 | png[19]);
         Assert.True(Logged("showToastLong(Wait a moment"));
+        File.Delete(path);
     }
 }
