@@ -7,19 +7,19 @@ using UnityEngine;
 public class Chest
 {
     public int key;
-    public float time;//解锁剩余秒数
+    public double time;//解锁剩余秒数
     public BoxState state;
     public int gold;
     public int diamond;
 
-    public Chest(int key0, float time0, BoxState state0)
+    public Chest(int key0, double time0, BoxState state0)
     {
         key = key0;
         time = time0;
         state = state0;
     }
 
-    public void decreaseTime(float dt)
+    public void decreaseTime(double dt)
     {
         if (state == BoxState.unlocking)
         {

@@ -66,7 +66,7 @@ public class MyGameData
     // The sale is open for two days, then closed for two, as DoodlePref's sale window.
     public const float SaleCD = 2 * 24 * 3600;
     public static SaleState saleState = SaleState.viable;
-    public static float currentSaleTime = SaleCD;
+    public static double currentSaleTime = SaleCD;
 
     public static Chest[] playerChests = new Chest[]
     {
@@ -76,7 +76,7 @@ public class MyGameData
         new Chest(0, 0, BoxState.empty)
     };
     public static int freeChestNum = 0;
-    public static float freeChestTime = 43200;
+    public static double freeChestTime = 43200;
     public static bool isNewFreeBoxReaward = false;
     public static bool isNewBoxReaward = false;
 

@@ -52,6 +52,12 @@ public class MyPrefsControl
         NewPlayerGuide.lastTimePoint = PlayerPrefs.GetInt("lastTimePoint", 0);
         NewPlayerGuide.isRateShown = PlayerPrefs.GetInt("isRateShown", 0) == 1;
         NewPlayerGuide.lastStep = NewPlayerGuide.currentStep;
+
+        //NewPlayerGuide.Start 没有分支的步骤回到存档点: 0 -> 1, 2 -> 11, 3 -> 14
+        if (Array.IndexOf(new int[] { 1, 4, 6, 7, 11, 14 }, NewPlayerGuide.currentStep) < 0)
+        {
+            NewPlayerGuide.currentStep = NewPlayerGuide.lastTimePoint == 3 ? 14 : NewPlayerGuide.lastTimePoint == 2 ? 11 : 1;
+        }
     }
 
     /// <summary>

@@ -62,7 +62,7 @@ public class UI_boxUnlock : BaseDialog
             else
             {
                 //剩余时间每10分钟1钻石
-                int price = Mathf.CeilToInt(chest.time / 600);
+                int price = Mathf.CeilToInt((float)chest.time / 600);
                 if (MyGameData.diamond < price)
                 {
                     return;

@@ -70,9 +70,15 @@ public interface OnButtonClickListener
 
 public class GameHelper
 {
+    // As the SDK's buttons do, a click is delivered only while the object's UIButton, if it has
+    // one, is enabled.
     public static void InitButtonClickListener(GameObject go, int id, OnButtonClickListener listener)
     {
-        UIEventListener.Get(go).onClick += delegate(GameObject clicked) { listener.OnButtonClick(clicked.name, id); };
+        UIButton button = go.GetComponent<UIButton>();
+        UIEventListener.Get(go).onClick += delegate(GameObject clicked)
+        {
+            if (button == null || button.enabled) listener.OnButtonClick(clicked.name, id);
+        };
     }
 }
 

@@ -44,6 +44,19 @@ public class GuideTests : GameTest
     }
 
     [Fact]
+    public void RestartMidGuideGoesBackToItsCheckpoint()
+    {
+        PlayerPrefs.SetInt("currentStep", 3);
+        Restart("scene_main");
+        Assert.True(Find(Guide + "step2").activeInHierarchy);
+
+        PlayerPrefs.SetInt("currentStep", 12);
+        PlayerPrefs.SetInt("lastTimePoint", 2);
+        Restart("scene_main");
+        Assert.True(Find(Guide + "step11").activeInHierarchy);
+    }
+
+    [Fact]
     public void GuideOpensTheFirstChestAndEndsAtAChallenge()
     {
         PlayerPrefs.SetInt("currentStep", 6);

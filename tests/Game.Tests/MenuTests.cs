@@ -97,6 +97,8 @@ public class MenuTests : GameTest
         Assert.False(Get<UIButton>("UI Root/dailyBonus/UI_DAY_1").enabled);
         Tap("UI Root/dailyBonus/UI_DAY_0");
         Assert.Equal(100, MyGameData.money);
+        Tap("UI Root/dailyBonus/UI_DAY_0");
+        Assert.Equal(100, MyGameData.money);
         Assert.True(Find("UI Root/dailyBonus/UI_DAY_0/UI_duiHao").activeInHierarchy);
         Assert.Equal(0, PlayerPrefs.GetInt("BonusCount"));
         Assert.Equal(-1, Platform.GetBonusCount());

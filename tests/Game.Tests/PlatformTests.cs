@@ -42,6 +42,7 @@ public class PlatformTests : GameTest
         Load("scene_main");
         MyGameData.currentSaleTime = 0.01f;
         MyGameData.playerChests[3] = new Chest(3, 0.03f, BoxState.unlocking);
+        MyGameData.playerChests[2] = new Chest(6, 25200, BoxState.unlocking);
         MyGameData.freeChestTime = 0.01f;
         MyGameData.AdTime = 0.05f;
         EngineHost.Frame();
@@ -51,9 +52,12 @@ public class PlatformTests : GameTest
         Assert.Equal(1, MyGameData.freeChestNum);
         Assert.Equal(43200, MyGameData.freeChestTime);
         Assert.True(MyGameData.isNewFreeBoxReaward && MyGameData.hideADByTime);
-        EngineHost.Run(0.1f);
+        EngineHost.Run(1);
         Assert.Equal(BoxState.canBeOpened, MyGameData.playerChests[3].state);
         Assert.False(MyGameData.hideADByTime);
+        Assert.Equal(MyGameData.SaleCD - 1.02, MyGameData.currentSaleTime, 2);
+        Assert.Equal(43200 - 1.0, MyGameData.freeChestTime, 2);
+        Assert.Equal(25200 - 1.02, MyGameData.playerChests[2].time, 2);
 
         MyGameData.currentSaleTime = 0.01f;
         EngineHost.Frame();
