@@ -22,13 +22,14 @@ public class AssembleCenter
     public static GameObject[] rePutItem = new GameObject[4];
 
     /// <summary>
-    /// Each default blueprint has big tyres on both axles, the thruster and one weapon.
+    /// Each default blueprint has big tyres on both axles, an ability part (the thruster, the
+    /// shovel, the launcher) and one weapon.
     /// </summary>
     public static BluePrint[] bluePrint = new BluePrint[]
     {
         new BluePrint(0, new int[] { 5, 5, 8, 12 }),
-        new BluePrint(1, new int[] { 5, 5, 8, 17 }),
-        new BluePrint(2, new int[] { 5, 5, 8, 25 })
+        new BluePrint(1, new int[] { 5, 5, 7, 17 }),
+        new BluePrint(2, new int[] { 5, 5, 11, 25 })
     };
     public static BluePrint currentBluePrint = bluePrint[0];
     public static int currentBluePrintNum = 0;

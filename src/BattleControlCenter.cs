@@ -52,6 +52,9 @@ public class BattleControlCenter : MonoBehaviour
 
         // The first battle waits for the guide's steps 4 and 5.
         myGameState = NewPlayerGuide.currentStep == 4 ? GameState.pauseState : GameState.onGame;
+
+        //场景音乐, 与 UI_option 相同: 0 arena, 1 ship, 2 rome
+        AudioController.instance.play(AssembleCenter.quickSceneNum == 1 ? AudioType.m_ship : AssembleCenter.quickSceneNum == 2 ? AudioType.m_rome : AudioType.m_arena);
     }
 
     void FixedUpdate()

@@ -19,6 +19,11 @@ public class CarComponent
 
     public void control()
     {
+        //引导暂停战斗时零件不工作
+        if (BattleControlCenter.myGameState == BattleControlCenter.GameState.pauseState)
+        {
+            return;
+        }
         string kind = MyGameData.getKindByTyoeId(typeId);
         if (kind == "2")
         {

@@ -11,6 +11,8 @@ public class BattleTests : GameTest
         GameLogicControl.getInstance().joyStickDir = new Vector2(x, y);
     }
 
+    static Vector3 CameraOffset { get { return Camera.main.transform.position - player.transform.position; } }
+
     [Fact]
     public void CarRestsOnItsWheelsDrivesTurnsAndStops()
     {
@@ -25,6 +27,9 @@ public class BattleTests : GameTest
         Stick(1, 0, true);
         EngineHost.Run(1);
         Assert.InRange(player.transform.eulerAngles.y, 80, 100);
+        Assert.InRange(CameraOffset.z, -20.5f, -19.5f);
+        Assert.InRange(CameraOffset.y, 10.5f, 11.5f);
+        Assert.Equal(0, Camera.main.transform.eulerAngles.y, 2);
 
         Stick(0, 0, false);
         EngineHost.Run(3);
@@ -36,7 +41,9 @@ public class BattleTests : GameTest
     [Fact]
     public void EnemyCirclesTheCentre()
     {
+        AssembleCenter.quickSceneNum = 1;
         Load("scene_leiTai");
+        Assert.True(Logged("music: m_ship"));
         EngineHost.Run(0.9f);
         Vector3 p = AssembleCenter.enemy.transform.position;
         Assert.InRange(new Vector2(p.x, p.z).magnitude, 9.9f, 10.1f);
@@ -96,14 +103,17 @@ public class BattleTests : GameTest
     [Fact]
     public void PausedBattleIgnoresTheButtonAndHoldsTheCar()
     {
+        MyGameData.MusicOn = false;
         Load("scene_leiTai");
+        Assert.False(Logged("music:"));
         BattleControlCenter.setGameStae(BattleControlCenter.GameState.pauseState);
         float played = BattleControlCenter.totalTime;
         Press("UI Root/peiJian_tuiJinQi_1", true);
         Assert.True(GameObject.Find("UI Root/peiJian_tuiJinQi_1").GetComponent<UI_battleButton>().buttonCanBeUsed);
         Stick(0, 1, true);
-        EngineHost.Run(1);
+        EngineHost.Run(4);
         Assert.Equal(MyCarControler.initPos, player.transform.position);
+        Assert.Equal(100, MyGlobal.enemy_hp);
         Assert.Equal(played, BattleControlCenter.totalTime);
         Assert.False(Get<UISprite>("UI Root/time/go").enabled);
     }

@@ -196,6 +196,10 @@ public class MenuTests : GameTest
         Assert.Null(GameObject.Find("player/car/wuQi_changJu_1"));
         Assert.Equal(1f, Get<UITexture>("UI Root/editor/save1").alpha);
         Assert.Equal(0.6f, Get<UITexture>("UI Root/editor/save0").alpha);
+
+        Load("scene_leiTai");
+        Assert.Equal("UI_zhanDou_anNiu_chanZi_1", Get<UISprite>("UI Root/peiJian_chanZi_1/icon").spriteName);
+        Assert.Equal(1f, Get<UI_battleButton>("UI Root/peiJian_chanZi_1").cdTime);
     }
 
     [Fact]
@@ -224,6 +228,14 @@ public class MenuTests : GameTest
         Assert.Same(car, AssembleCenter.player);
         Assert.True(BattleCameraControlByFinger.followMethod);
         Assert.NotNull(car.GetComponent<MyCarControler>());
+        GameLogicControl.getInstance().isJoyStickPressed = true;
+        GameLogicControl.getInstance().joyStickDir = new Vector2(1, 0);
+        EngineHost.Run(1);
+        float turned = car.transform.eulerAngles.y;
+        Assert.InRange(turned, 20, 180);
+        Assert.Equal(turned, Camera.main.transform.eulerAngles.y, 1);
+        Vector3 offset = Quaternion.Euler(0, turned, 0) * new Vector3(0, 11, -20);
+        Assert.Equal(offset.x, Camera.main.transform.position.x - car.transform.position.x, 0);
     }
 
     [Fact]
