@@ -49,6 +49,7 @@ public class AssembleCenter
     /// <summary>
     /// Makes "player" and its child "car" when missing, then puts the body and each hole's part
     /// under the car. A tyre gets a wheel on each side; every other part gets a CarComponent.
+    /// Each hole gets a marker holo_i (no collider) and the body a click that puts the picked part.
     /// </summary>
     public static void createCarBySavedInfo(BluePrint bp)
     {
@@ -67,19 +68,29 @@ public class AssembleCenter
         int bodyTypeID = bp.getBodyTypeID();
         body = loadPart(MyGameData.totalCompData[bodyTypeID][1], Vector3.zero);
         body.name = "body";
+        UIEventListener.Get(body).onClick = delegate(GameObject go) { putItem(-1); };
 
         wheelsSelf.Clear();
         holoNum = bp.getHoleNum();
         CarComponents = new CarComponent[holoNum];
         for (int i = 0; i < holoNum; i++)
         {
+            Vector3 holePos = BluePrintControl.carBodyInfoSample[bodyTypeID].holePos[i];
+            holo_ob[i] = new GameObject("holo_" + i);
+            holo_ob[i].transform.parent = car.transform;
+            holo_ob[i].transform.localPosition = holePos;
+            int hole = i;
+            UIEventListener.Get(holo_ob[i]).onClick = delegate(GameObject go) { putItem(hole); };
+            hasPutItem[i] = null;
+
             int typeId = bp.getWeaponTypeID(i);
             if (typeId < 0)
             {
                 continue;
             }
             string name = MyGameData.totalCompData[typeId][1];
-            GameObject part = loadPart(name, BluePrintControl.carBodyInfoSample[bodyTypeID].holePos[i]);
+            GameObject part = loadPart(name, holePos);
+            hasPutItem[i] = part;
             if (MyGameData.getKindByTyoeId(typeId) == "1")
             {
                 wheelsSelf.Add(addWheel(part, -1));
@@ -91,6 +102,35 @@ public class AssembleCenter
             }
         }
         bodySelected = true;
+    }
+
+    /// <summary>
+    /// Puts the picked part in a hole, or the picked body when hole is -1. Only on the edit screen
+    /// and only where the kind fits: tyres on holes 0 and 1, accessories and weapons on holes 2
+    /// and 3. A fit is saved in the current blueprint and the car is rebuilt.
+    /// </summary>
+    static void putItem(int hole)
+    {
+        if (MyGameData.currentScreen != MyScreen.edit || currentTypeID < 0)
+        {
+            return;
+        }
+        string kind = MyGameData.getKindByTyoeId(currentTypeID);
+        if (hole == -1 && kind == "0")
+        {
+            currentBluePrint.setBodyTypeID(currentTypeID);
+        }
+        else if ((hole == 0 || hole == 1) && kind == "1" || hole >= 2 && (kind == "2" || kind == "3"))
+        {
+            currentBluePrint.setWeaponTypeID(hole, currentTypeID);
+        }
+        else
+        {
+            return;
+        }
+        MyPrefsControl.writeBluePrints();
+        destoryCurrentCar();
+        createCarBySavedInfo(currentBluePrint);
     }
 
     static GameObject loadPart(string name, Vector3 localPos)

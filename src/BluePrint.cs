@@ -17,6 +17,11 @@ public class BluePrint
         return bodyTypeID;
     }
 
+    public void setBodyTypeID(int bodyTypeID0)
+    {
+        bodyTypeID = bodyTypeID0;
+    }
+
     public int getHoleNum()
     {
         return holeTypeIDs.Length;
@@ -25,5 +30,10 @@ public class BluePrint
     public int getWeaponTypeID(int hole)
     {
         return holeTypeIDs[hole];
+    }
+
+    public void setWeaponTypeID(int hole, int typeId)
+    {
+        holeTypeIDs[hole] = typeId;
     }
 }

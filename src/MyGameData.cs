@@ -106,6 +106,7 @@ public class MyGameData
         MyPrefsControl.readSound();
         MyPrefsControl.readNewPlayerGuide();
         MyPrefsControl.readPlayerItemData();
+        MyPrefsControl.readBluePrints();
         MyPrefsControl.readPlayerChests();
         MyPrefsControl.readSaleTimeData();
         MyPrefsControl.getLogoutTimeSpan();

@@ -89,6 +89,43 @@ public class MyPrefsControl
         }
     }
 
+    /// <summary>
+    /// Each blueprint as "body,hole0,hole1,...", and the chosen slot.
+    /// </summary>
+    public static void writeBluePrints()
+    {
+        for (int n = 0; n < AssembleCenter.bluePrint.Length; n++)
+        {
+            BluePrint bp = AssembleCenter.bluePrint[n];
+            string ids = "" + bp.getBodyTypeID();
+            for (int i = 0; i < bp.getHoleNum(); i++)
+            {
+                ids += "," + bp.getWeaponTypeID(i);
+            }
+            PlayerPrefs.SetString("bluePrint_" + n, ids);
+        }
+        PlayerPrefs.SetInt("currentBluePrintNum", AssembleCenter.currentBluePrintNum);
+    }
+
+    //新玩家保留默认的三个设计
+    public static void readBluePrints()
+    {
+        for (int n = 0; n < AssembleCenter.bluePrint.Length; n++)
+        {
+            string saved = PlayerPrefs.GetString("bluePrint_" + n, "");
+            if (saved == "")
+            {
+                continue;
+            }
+            int[] ids = Array.ConvertAll(saved.Split(','), int.Parse);
+            int[] holes = new int[ids.Length - 1];
+            Array.Copy(ids, 1, holes, 0, holes.Length);
+            AssembleCenter.bluePrint[n] = new BluePrint(ids[0], holes);
+        }
+        AssembleCenter.currentBluePrintNum = PlayerPrefs.GetInt("currentBluePrintNum", 0);
+        AssembleCenter.currentBluePrint = AssembleCenter.bluePrint[AssembleCenter.currentBluePrintNum];
+    }
+
     public static void writePlayerChsets()
     {
         for (int i = 0; i < 4; i++)

@@ -65,6 +65,7 @@ public class UI_save : MonoBehaviour
                 AssembleCenter.destoryCurrentCar();
 
                 AssembleCenter.createCarBySavedInfo(AssembleCenter.bluePrint[key]);
+                MyPrefsControl.writeBluePrints();
 
             }
         }

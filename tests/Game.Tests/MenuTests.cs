@@ -203,18 +203,50 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void PartPickerSelectsThePressedPart()
+    public void PickedPartGoesOnTheCarWhereItFitsAndTheSlotKeepsIt()
     {
         PlayerPrefs.SetString("playerItem_0", "0,3,1");
+        PlayerPrefs.SetString("playerItem_1", "0,6,1");
         PlayerPrefs.SetString("playerItem_3", "0,20,1");
         Restart("scene_main");
         Assert.False(Find("UI Root/main/items/grid_3").activeInHierarchy);
         Tap("UI Root/main/kind_3");
         Tap("UI Root/main/items/grid_3/20");
         Assert.Equal(20, AssembleCenter.currentTypeID);
+        Tap("player/car/holo_3");
+        Assert.Null(GameObject.Find("player/car/wuQi_jiaNongPao_1"));
+
+        Tap("UI Root/main/editor");
+        Tap("player/car/holo_0");
+        Assert.Null(GameObject.Find("player/car/wuQi_jiaNongPao_1"));
+        Tap("player/car/holo_3");
+        Assert.Equal(new Vector3(0, 0.8f, -0.6f), GameObject.Find("player/car/wuQi_jiaNongPao_1").transform.localPosition);
+        Assert.Null(GameObject.Find("player/car/wuQi_changJu_1"));
+        Tap("UI Root/main/kind_1");
+        Tap("UI Root/main/items/grid_1/6");
+        Tap("player/car/holo_3");
+        Assert.NotNull(GameObject.Find("player/car/wuQi_jiaNongPao_1"));
+        Tap("player/car/holo_0");
+        Assert.Equal(new Vector3(0, 0, 1.5f), GameObject.Find("player/car/lunTai_xiaoLunTai_1").transform.localPosition);
         Tap("UI Root/main/kind_0");
         Tap("UI Root/main/items/grid_0/3");
         Assert.Same(BluePrintControl.carBodyInfoSample[3], AssembleCenter.movingCarBodyInfo);
+        Tap("player/car/body");
+        Assert.Equal(3, AssembleCenter.currentBluePrint.getBodyTypeID());
+        Assert.Equal(new Vector3(0, 0.6f, -0.9f), GameObject.Find("player/car/wuQi_jiaNongPao_1").transform.localPosition);
+
+        Press("UI Root/editor/test", true);
+        EngineHost.Run(1);
+        Assert.Equal(4, AssembleCenter.wheelsSelf.Count);
+        Assert.InRange(AssembleCenter.player.transform.position.y, 0.7f, 0.95f);
+
+        Restart("scene_main");
+        Assert.NotNull(GameObject.Find("player/car/lunTai_xiaoLunTai_1"));
+        Press("UI Root/editor/save1", true);
+        Restart("scene_main");
+        Assert.NotNull(GameObject.Find("player/car/peiJian_chanZi_1"));
+        Press("UI Root/editor/save0", true);
+        Assert.NotNull(GameObject.Find("player/car/wuQi_jiaNongPao_1"));
     }
 
     [Fact]
