@@ -52,7 +52,7 @@ public class EnemyControler : MonoBehaviour
         GameObject shadow = (GameObject)Instantiate(Resources.Load("yingZi"));
         shadow.name = "shadow";
         shadow.transform.parent = AssembleCenter.car.transform;
-        shadow.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        shadow.transform.localRotation = Quaternion.identity;
         shadow.transform.localPosition = new Vector3(0, 0, 0);
 
         Vector3 centerOfMass = enemy.rigidbody.centerOfMass;
@@ -61,7 +61,7 @@ public class EnemyControler : MonoBehaviour
         print("centerOfMass: " + centerOfMass);
         enemy.rigidbody.centerOfMass = centerOfMass;
 
-        setCenterOfMass(new Vector3(0, 0, 0));
+        setCenterOfMass(centerOfMass);
         player = AssembleCenter.player;
     }
     void FixedUpdate()

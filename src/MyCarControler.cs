@@ -63,7 +63,7 @@ public class MyCarControler : MonoBehaviour
         foreach (GameObject wheel in AssembleCenter.wheelsSelf)
         {
             Debug.Log("g.name :" + wheel.name);
-            WheelControler wheelControler = wheel.AddComponent<WheelControler>();
+            WheelControler wheelControler = wheel.GetComponent<WheelControler>();
 
             // Wheels under any other parent name keep the default height of 0.8.
             if (wheel.transform.parent.name == "lunTai_daLunTai_1")

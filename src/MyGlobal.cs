@@ -57,7 +57,7 @@ public class MyGlobal : MonoBehaviour
         }
         if (player_hp <= 0)
         {
-            enemy_hp = 0;
+            isLost = true;
             Debug.Log("You lost");
         }
     }

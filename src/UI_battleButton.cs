@@ -101,11 +101,10 @@ public class UI_battleButton : UI_myButton
                     break;
             }
 
-			thisButton.gameObject.SetActiveRecursively(true);
-							
 			//重建Dictionary.value
 			if(!GameLogicControl.getInstance().getbuttonDictionary().ContainsKey(peijianRealName))
 			{
+				thisButton.gameObject.SetActiveRecursively(true);
 				thisButton.gameObject.name=peijianRealName;
                 GameLogicControl.getInstance().getbuttonDictionary().Add(peijianRealName, new MybuttonControl(peijianID, peijianRealName));
 				break;

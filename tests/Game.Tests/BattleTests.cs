@@ -19,6 +19,7 @@ public class BattleTests : GameTest
         Load("scene_leiTai");
         EngineHost.Run(1);
         Assert.InRange(player.transform.position.y, 0.75f, 0.95f);
+        Assert.Equal(4, player.GetComponentsInChildren<WheelControler>().Length);
         Assert.All(player.GetComponentsInChildren<WheelControler>(), w => Assert.True(w.isTouchGround));
 
         Stick(0, 1, true);
@@ -44,6 +45,7 @@ public class BattleTests : GameTest
         AssembleCenter.quickSceneNum = 1;
         Load("scene_leiTai");
         Assert.True(Logged("music: m_ship"));
+        Assert.Equal(-1, AssembleCenter.enemy.rigidbody.centerOfMass.y);
         EngineHost.Run(0.9f);
         Vector3 p = AssembleCenter.enemy.transform.position;
         Assert.InRange(new Vector2(p.x, p.z).magnitude, 9.9f, 10.1f);
@@ -75,7 +77,9 @@ public class BattleTests : GameTest
     {
         Load("scene_leiTai");
         AssembleCenter.player.transform.position = new Vector3(0, 1, -40);
+        MyGlobal.player_hp = 0;
         EngineHost.Run(121);
+        Assert.True(MyGlobal.isLost);
         Assert.False(MyGlobal.isWin);
         Assert.True(Logged("quick_lose_"));
         Assert.Equal(BoxState.empty, MyGameData.playerChests[0].state);
@@ -84,7 +88,10 @@ public class BattleTests : GameTest
     [Fact]
     public void AbilityButtonPlaysThePartAndCoolsDown()
     {
-        Load("scene_leiTai");
+        EngineHost.LoadScene("scene_leiTai");
+        GameObject second = (GameObject)Object.Instantiate(GameObject.Find("UI Root/button"));
+        EngineHost.Frame();
+        Assert.False(second.active);
         GameObject button = GameObject.Find("UI Root/peiJian_tuiJinQi_1");
         UI_battleButton ability = button.GetComponent<UI_battleButton>();
         Assert.Equal("UI_zhanDou_anNiu_tuiJinQi_1", ability.iconSprite.spriteName);

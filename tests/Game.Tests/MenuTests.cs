@@ -238,7 +238,8 @@ public class MenuTests : GameTest
         Press("UI Root/editor/test", true);
         EngineHost.Run(1);
         Assert.Equal(4, AssembleCenter.wheelsSelf.Count);
-        Assert.InRange(AssembleCenter.player.transform.position.y, 0.7f, 0.95f);
+        Assert.All(AssembleCenter.player.GetComponentsInChildren<WheelControler>(), w => Assert.True(w.isTouchGround));
+        Assert.InRange(AssembleCenter.player.transform.position.y, 0.65f, 0.75f);
 
         Restart("scene_main");
         Assert.NotNull(GameObject.Find("player/car/lunTai_xiaoLunTai_1"));
