@@ -48,6 +48,7 @@ public class NewPlayerArrayAnim : MonoBehaviour {
 	}
 	
 	public void playMove(Vector3 dura) {
+		dir = -1;
 		targetPos = originPos + dura;
 		TweenPosition.Begin(gameObject, 0.3f, targetPos);
 	}

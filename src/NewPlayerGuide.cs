@@ -441,7 +441,7 @@ public class NewPlayerGuide : MonoBehaviour {
 		lastTimePoint = 3;
 		
 		newGuideCoverAll.gameObject.SetActiveRecursively(false);
-		step10.gameObject.SetActiveRecursively(false);
+		step13.gameObject.SetActiveRecursively(false);
 		
 		isOnGuide = false;
 		

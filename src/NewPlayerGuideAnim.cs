@@ -47,7 +47,7 @@ public class NewPlayerGuideAnim : MonoBehaviour {
 				
 				float vk = 2.0f - time / flagTime;
 				uiSprite.SetDimensions(Mathf.FloorToInt(originScaleX * vk), Mathf.FloorToInt(originScaleY * vk));
-				time += Time.fixedDeltaTime;
+				time += Time.deltaTime;
 				
 			} else {
 				uiSprite.SetDimensions(originScaleX, originScaleY);
@@ -68,6 +68,7 @@ public class NewPlayerGuideAnim : MonoBehaviour {
 		
 		uiSprite.SetDimensions(bigScaleX, bigScaleY);
 		
+		time = 0f;
 		isPlaying = true;
 	}
 }

@@ -525,6 +525,7 @@ public class Platform : MonoBehaviour
         if (step > NewPlayerGuide.lastStep)
         {
             FlurryLogEventMap("guide", "newPlayerGuide", string.Empty + step);
+            NewPlayerGuide.lastStep = step;
         }
     }
     public static void Flurry_NewPlayerAssembleGuide(int step) {

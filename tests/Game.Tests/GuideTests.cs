@@ -22,6 +22,9 @@ public class GuideTests : GameTest
         Assert.Equal(200, Get<UISprite>(Guide + "step2/kuang").width);
         EngineHost.Run(0.6f);
         Assert.Equal(100, Get<UISprite>(Guide + "step2/kuang").width);
+        Get<NewPlayerGuideAnim>(Guide + "step2/kuang").playScaleFrame();
+        EngineHost.Frame();
+        Assert.Equal(200, Get<UISprite>(Guide + "step2/kuang").width);
         Tap(Guide + "step2");
         Assert.False(Find(Guide + "step2").activeInHierarchy);
         Press(Guide + "step3", true);
@@ -83,7 +86,9 @@ public class GuideTests : GameTest
         Assert.Equal(MyScreen.challengeChoose, MyGameData.currentScreen);
         Tap(Guide + "step12");
         Assert.True(Find("UI Root/main/level_0").activeInHierarchy);
-        Tap(Guide + "step13");
+        EngineHost.Tap(Find(Guide + "step13"));
+        Assert.False(Find(Guide + "step13").activeInHierarchy);
+        EngineHost.Frame();
         Assert.Equal(14, PlayerPrefs.GetInt("currentStep"));
         Assert.Equal(MyScreen.challenge, MyGameData.currentScreen);
         EngineHost.Run(1.5f);
