@@ -474,9 +474,9 @@ public class UI_newBox : MonoBehaviour
         {
             PlayerItemData item_data = totalRewardDataList[i];
 
-            // Each reward gets its own card copy; closing the summary hides these copies and does
-            // not destroy them.
+            // Each reward gets its own card copy; closing the summary destroys these copies.
             DialogItemShow itemShow = (DialogItemShow)Object.Instantiate(dialogItemShowINstance);
+            dialogItemShowList.Add(itemShow);
             itemShow.transform.parent = totalItemUI;
             itemShow.transform.localScale = Vector3.zero;
             itemShow.transform.localPosition = new Vector3(-285 + 188 * (i % 4), 75 - 164 * (i / 4));
@@ -550,6 +550,12 @@ public class UI_newBox : MonoBehaviour
         {
             rewardUICouldBeClosed = false;
             totalRewardDataList.Clear();
+            foreach (DialogItemShow itemShow in dialogItemShowList)
+            {
+                Destroy(itemShow.gameObject);
+            }
+            dialogItemShowList.Clear();
+            Destroy(rewardBox.gameObject);
             totalItemUI.gameObject.SetActiveRecursively(false);
             // Deactivating everything and then reactivating only the root leaves the container
             // ready while its old children stay hidden.

@@ -210,7 +210,7 @@ namespace UnityEngine
             if (go == null)
             {
                 o.destroyed = true;
-                ((Component)o).go.components.Remove((Component)o);
+                if (o is Component) ((Component)o).go.components.Remove((Component)o);
                 return;
             }
             foreach (Transform t in go.transform.SelfAndDescendants())
