@@ -120,6 +120,7 @@ public class UI_Loading : MonoBehaviour {
                 SetLoadingPercentage(displayProgress);
                 yield return new WaitForEndOfFrame();
             }
+            yield return new WaitForEndOfFrame();
         }
 
         toProgress = 100;
