@@ -47,7 +47,7 @@ public class MyStoreManager : MonoBehaviour
     private string[] goldSpiriteName = new string[] { "UI_jinBi_2", "UI_jinBi_3", "UI_jinBi_4", "UI_jinBi_5", "UI_jinBi_6", "UI_jinBi_7" };
     private string[] diamondSpiriteName = new string[] { "UI_zuanShi_2", "UI_zuanShi_3", "UI_zuanShi_4", "UI_zuanShi_5", "UI_zuanShi_6", "UI_zuanShi_7" };
     private string[] chestSpiriteName = new string[] { "UI_baoXiang_4", "UI_baoXiang_5", "UI_baoXiang_6" };
-    private const int BONUS_ITEM_COUNT = 7;
+    private const int CHEST_LEVEL_COUNT = 7;
     private int bonusIndex = 0;
     public UI_main ui_main;
 
@@ -129,7 +129,7 @@ public class MyStoreManager : MonoBehaviour
         {
             // Chest id combines the stage and chest level: with stage 2 and slot 1 it is 2*7+5 =
             // 19.
-            int chestIndex = MyGameData.stage * BONUS_ITEM_COUNT + goodsChest[num];
+            int chestIndex = MyGameData.stage * CHEST_LEVEL_COUNT + goodsChest[num];
             // Logs the chest attempt as 0..2 and, after payment succeeds, logs again as 3..5.
             Platform.Flurry_store_chest(num);
             // Diamonds are deducted and saved before the chest is created and opened.

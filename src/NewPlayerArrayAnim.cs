@@ -47,9 +47,9 @@ public class NewPlayerArrayAnim : MonoBehaviour {
 	public void playMove() {
 	}
 	
-	public void playMove(Vector3 dura) {
+	public void playMove(Vector3 offset) {
 		dir = -1;
-		targetPos = originPos + dura;
+		targetPos = originPos + offset;
 		TweenPosition.Begin(gameObject, 0.3f, targetPos);
 	}
 }

@@ -44,7 +44,7 @@ public class NewPlayerGuide : MonoBehaviour {
 	
 	public static NewPlayerGuide instance;
 	
-	private static System.Action gx;
+	private static System.Action startBattle;
 	
 	// Use this for initialization
 	void Start () {		
@@ -299,12 +299,12 @@ public class NewPlayerGuide : MonoBehaviour {
 				step6.gameObject.SetActiveRecursively(false);
 			}, 1.5f));
 		
-		if(gx == null) {
-			gx = delegate() {
+		if(startBattle == null) {
+			startBattle = delegate() {
 				BattleControlCenter.setGameStae(BattleControlCenter.GameState.onGame);
 			};
 		}
-		StartCoroutine(DelayToInvoke.DelayToInvokeDo(gx, 0.5f));
+		StartCoroutine(DelayToInvoke.DelayToInvokeDo(startBattle, 0.5f));
 		
 		Platform.Flurry_NewPlayerGuide(6);
 		

@@ -45,8 +45,8 @@ public class NewPlayerGuideAnim : MonoBehaviour {
 		if(isPlaying) {
 			if(time < flagTime) {
 				
-				float vk = 2.0f - time / flagTime;
-				uiSprite.SetDimensions(Mathf.FloorToInt(originScaleX * vk), Mathf.FloorToInt(originScaleY * vk));
+				float scale = 2.0f - time / flagTime;
+				uiSprite.SetDimensions(Mathf.FloorToInt(originScaleX * scale), Mathf.FloorToInt(originScaleY * scale));
 				time += Time.deltaTime;
 				
 			} else {

@@ -554,44 +554,44 @@ public class Platform : MonoBehaviour
     }
     //Open the chest 
     public static void Flurry_store_chest(int chest_num) {
-        string url = string.Empty;
+        string chestName = string.Empty;
         switch (chest_num) {
             case 0:
-                url = "store_golden";
+                chestName = "store_golden";
                 break;
             case 1:
-                url = "store_royal";
+                chestName = "store_royal";
                 break;
             case 2:
-                url = "store_legendary";
+                chestName = "store_legendary";
                 break;
             case 3:
-                url = "store_s_golden";
+                chestName = "store_s_golden";
                 break;
             case 4:
-                url = "store_s_royal";
+                chestName = "store_s_royal";
                 break;
             case 5:
-                url = "store_s_legendary";
+                chestName = "store_s_legendary";
                 break;
         }
-        FlurryLogEventMap("store", "chest", url);
+        FlurryLogEventMap("store", "chest", chestName);
     }
     public static void Flurry_carComp_inter(PlayerItemData playerItemData) {
         int typeId = playerItemData.typeId;
         int stage = playerItemData.stage + 0;
         int levelup = (stage / 5 + 1);
-        string hudu = string.Empty;
+        string category = string.Empty;
         if (typeId < 5) {
-            hudu = "car_body";
+            category = "car_body";
         } else if (typeId < 7 || typeId == 28) {
-            hudu = "lunTai";
+            category = "lunTai";
         } else if (typeId < 12) {
-            hudu = "peiJian";
+            category = "peiJian";
         } else if (typeId < 28) {
-            hudu = "weapon";
+            category = "weapon";
         }
         string name = MyGameData.totalCompData[typeId][1];
-        FlurryLogEventMap(hudu, string.Empty + levelup, string.Empty + name);
+        FlurryLogEventMap(category, string.Empty + levelup, string.Empty + name);
     }
 }

@@ -28,24 +28,23 @@ public class UI_gameTime : MonoBehaviour {
         // The clock is rebuilt every physics step from BattleControlCenter.gameDaoJiShiTime,
         // truncated to whole seconds, so it only ever shows what that field holds.
         int totalSec=(int)BattleControlCenter.gameDaoJiShiTime;
-        // Here min holds the remainder and sec the whole minutes, e.g. 125 gives min 5 and sec 2;
-        // the label prints sec first, so it reads "02:05".
-        int min=totalSec%60;
-        int sec=totalSec/60;
+        // The label reads minutes, then seconds, e.g. 125 gives "02:05".
+        int sec=totalSec%60;
+        int min=totalSec/60;
 
-        string strMin=string.Empty+min;
-        string strSec = string.Empty + sec;
+        string strSec=string.Empty+sec;
+        string strMin = string.Empty + min;
         // Values of 9 or less get a leading zero so each field always shows two digits.
-        if (min <= 9)
-        {
-            strMin = "0" + strMin;
-        }
         if (sec <= 9)
         {
             strSec = "0" + strSec;
         }
+        if (min <= 9)
+        {
+            strMin = "0" + strMin;
+        }
 
-        timeLabel.text = strSec + ":" + strMin;
+        timeLabel.text = strMin + ":" + strSec;
 
     }
 
