@@ -91,7 +91,7 @@ public class AssembleCenter
             string name = MyGameData.totalCompData[typeId][1];
             GameObject part = loadPart(name, holePos);
             hasPutItem[i] = part;
-            if (MyGameData.getKindByTyoeId(typeId) == "1")
+            if (MyGameData.getKindByTypeId(typeId) == "1")
             {
                 wheelsSelf.Add(addWheel(part, -1));
                 wheelsSelf.Add(addWheel(part, 1));
@@ -115,7 +115,7 @@ public class AssembleCenter
         {
             return;
         }
-        string kind = MyGameData.getKindByTyoeId(currentTypeID);
+        string kind = MyGameData.getKindByTypeId(currentTypeID);
         if (hole == -1 && kind == "0")
         {
             currentBluePrint.setBodyTypeID(currentTypeID);
@@ -129,7 +129,7 @@ public class AssembleCenter
             return;
         }
         MyPrefsControl.writeBluePrints();
-        destoryCurrentCar();
+        destroyCurrentCar();
         createCarBySavedInfo(currentBluePrint);
     }
 
@@ -153,7 +153,7 @@ public class AssembleCenter
         return wheel;
     }
 
-    public static void destoryCurrentCar()
+    public static void destroyCurrentCar()
     {
         for (int i = 0; i < car.transform.childCount; i++)
         {

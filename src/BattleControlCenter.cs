@@ -14,7 +14,7 @@ public class BattleControlCenter : MonoBehaviour
 
     bool isEnd = false;
 
-    public static void setGameStae(GameState gameState0)
+    public static void setGameState(GameState gameState0)
     {
         myGameState = gameState0;
     }
@@ -26,7 +26,7 @@ public class BattleControlCenter : MonoBehaviour
         MyGlobal.player_hp = 100;
         MyGlobal.isWin = false;
         MyGlobal.isLost = false;
-        GameLogicControl.diospose();
+        GameLogicControl.dispose();
         totalTime = 0;
         gameDaoJiShiTime = 120;
 
@@ -95,7 +95,7 @@ public class BattleControlCenter : MonoBehaviour
                 }
             }
             MyPrefsControl.writePlayerInfo();
-            MyPrefsControl.writePlayerChsets();
+            MyPrefsControl.writePlayerChests();
         }
         else
         {

@@ -24,12 +24,12 @@ public class CarComponent
         {
             return;
         }
-        string kind = MyGameData.getKindByTyoeId(typeId);
+        string kind = MyGameData.getKindByTypeId(typeId);
         if (kind == "2")
         {
             //配件: 战斗按钮按下一次, 动作播放一次
             MybuttonControl button;
-            if (GameLogicControl.getInstance().getbuttonDictionary().TryGetValue(name, out button) && button.isButtonPressedForONce())
+            if (GameLogicControl.getInstance().getbuttonDictionary().TryGetValue(name, out button) && button.isButtonPressedForOnce())
             {
                 part.animation.Play("Take 001");
             }

@@ -45,7 +45,7 @@ public class Chest
         for (int i = 0; i <= level; i++)
         {
             int typeId = Random.Range(0, MyGameData.totalCompData.Length);
-            int kind = int.Parse(MyGameData.getKindByTyoeId(typeId));
+            int kind = int.Parse(MyGameData.getKindByTypeId(typeId));
             int stage = tier * 5 + Random.Range(0, Mathf.Min(level, 4) + 1);
             PlayerItemData newitem = new PlayerItemData(MyGameData.playerItemManager.getDataListByType(kind).Count, typeId, stage);
             MyGameData.playerItemManager.addPlayerItemDataToListFromHead(ref newitem, kind);

@@ -5,7 +5,7 @@ public class DoodlePref {
     public const long DAY = TimeSpan.TicksPerDay;
     private static DoodlePref _instance;
     private int userCoins;
-    private bool initiliazed;
+    private bool initialized;
     public bool isFirstOpen;
     private long timeOnSale;
     private int OnSaleBuyCount;
@@ -26,10 +26,10 @@ public class DoodlePref {
     }
 
     public void init() {
-        if (initiliazed) {
+        if (initialized) {
             return;
         }
-        initiliazed = true;
+        initialized = true;
         isFirstOpen = PlayerPrefs.GetInt("firstOpen", 1) == 1;
         if (isFirstOpen) {
             timeOnSale = DateTime.Now.Ticks + (2 * DAY);
@@ -49,29 +49,29 @@ public class DoodlePref {
     }
 
     public int GetOnSaleBuyCount() {
-        if (!initiliazed) init();
+        if (!initialized) init();
         return OnSaleBuyCount;
     }
 
     public void SetOnSaleBuyCount(int count) {
-        if (!initiliazed) init();
+        if (!initialized) init();
         OnSaleBuyCount = count;
         PlayerPrefs.SetInt("OnSaleBuyCount", OnSaleBuyCount);
     }
 
     public void AddCoins(int coins) {
-        if (!initiliazed) init();
+        if (!initialized) init();
         userCoins += coins;
         PlayerPrefs.SetInt("UserCoins", userCoins);
     }
 
     public int GetUserCoins() {
-        if (!initiliazed) init();
+        if (!initialized) init();
         return userCoins;
     }
 
     public void SaveCoins() {
-        if (!initiliazed) init();
+        if (!initialized) init();
         PlayerPrefs.SetInt("UserCoins", userCoins);
     }
 

@@ -22,7 +22,7 @@ public class GameLogicControl {
     }
 
     /// <summary>
-    /// Not thread-safe; callers are expected on the Unity main thread. After diospose the next call
+    /// Not thread-safe; callers are expected on the Unity main thread. After dispose the next call
     /// builds a fresh instance with an empty button dictionary.
     /// </summary>
     public static GameLogicControl getInstance()
@@ -43,7 +43,7 @@ public class GameLogicControl {
 
 	}
 
-	public static void diospose(){
+	public static void dispose(){
 		instance = null;
 	}
 }
@@ -77,7 +77,7 @@ public class MybuttonControl
 		button_pressed_once=b;
 	}
 
-	public bool isButtonPressedForONce(){
+	public bool isButtonPressedForOnce(){
 		return button_pressed_once;
 	}
 }

@@ -12,7 +12,7 @@ public class MyCarControler : MonoBehaviour
     CarRotateState carRotateState = CarRotateState.stop;
     float accRate = 2f;
     float slowDownRate = 2f;
-    float rotaTeaccRate = 2f;
+    float rotateAccRate = 2f;
     float rotateSlowDownRate = 2f;
     float accTime = 0;
     float slowDownTime = 0;
@@ -68,15 +68,15 @@ public class MyCarControler : MonoBehaviour
             // Wheels under any other parent name keep the default height of 0.8.
             if (wheel.transform.parent.name == "lunTai_daLunTai_1")
             {
-                wheelControler.steWheelHeight(0.8f);
+                wheelControler.setWheelHeight(0.8f);
             }
             if (wheel.transform.parent.name == "lunTai_xiaoLunTai_1")
             {
-                wheelControler.steWheelHeight(0.5f);
+                wheelControler.setWheelHeight(0.5f);
             }
             if (wheel.transform.parent.name == "lunTai_lvDai_1")
             {
-                wheelControler.steWheelHeight(0.8f);
+                wheelControler.setWheelHeight(0.8f);
             }
 
             Vector3 wheelParentVector3 = wheel.transform.parent.localPosition;

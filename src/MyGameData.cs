@@ -85,7 +85,7 @@ public class MyGameData
 
     public static bool isInit = false;
 
-    public static string getKindByTyoeId(int typeId)
+    public static string getKindByTypeId(int typeId)
     {
         return totalCompData[typeId][2];
     }

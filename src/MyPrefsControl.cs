@@ -126,7 +126,7 @@ public class MyPrefsControl
         AssembleCenter.currentBluePrint = AssembleCenter.bluePrint[AssembleCenter.currentBluePrintNum];
     }
 
-    public static void writePlayerChsets()
+    public static void writePlayerChests()
     {
         for (int i = 0; i < 4; i++)
         {
@@ -173,7 +173,7 @@ public class MyPrefsControl
         {
             MyGameData.playerChests[i].decreaseTime(span);
         }
-        writePlayerChsets();
+        writePlayerChests();
         writeLogOutTime();
         return span;
     }

@@ -147,7 +147,7 @@ public class MyStoreManager : MonoBehaviour
                 for (int i = 0; i < itemCount; i++)
                 {
                     PlayerItemData itemData = MyGameData.currentBoxItemList[i];
-                    int itemKind = int.Parse(MyGameData.getKindByTyoeId(itemData.typeId));
+                    int itemKind = int.Parse(MyGameData.getKindByTypeId(itemData.typeId));
                     UI_main.instance.addItemToUI(UI_main.instance.itemList[itemKind].Count, itemData, ref UI_main.instance.itemList[itemKind], ref UI_main.instance.itemGrid[itemKind]);
                 }
                 if (UI_main.instance != null)

@@ -301,7 +301,7 @@ public class NewPlayerGuide : MonoBehaviour {
 		
 		if(startBattle == null) {
 			startBattle = delegate() {
-				BattleControlCenter.setGameStae(BattleControlCenter.GameState.onGame);
+				BattleControlCenter.setGameState(BattleControlCenter.GameState.onGame);
 			};
 		}
 		StartCoroutine(DelayToInvoke.DelayToInvokeDo(startBattle, 0.5f));
@@ -348,7 +348,7 @@ public class NewPlayerGuide : MonoBehaviour {
 		step9.gameObject.SetActiveRecursively(false);
 		step10.gameObject.SetActiveRecursively(true);
 		
-		UI_boxUnlock.instcance.openClicked(null);
+		UI_boxUnlock.instance.openClicked(null);
 		
 		UIEventListener.Get(step10.gameObject).onClick = preStep11;
 		
@@ -366,7 +366,7 @@ public class NewPlayerGuide : MonoBehaviour {
 		
 		guideChest = true;
 			
-		UI_boxUnlock.instcance.openClicked(null);
+		UI_boxUnlock.instance.openClicked(null);
 		
 		newGuideCoverAll.gameObject.SetActiveRecursively(false);
 		step10.gameObject.SetActiveRecursively(false);
@@ -425,7 +425,7 @@ public class NewPlayerGuide : MonoBehaviour {
 		
 		step12.gameObject.SetActiveRecursively(false);
 		step13.gameObject.SetActiveRecursively(true);
-		UI_main.instance.showSamllChallenge(UI_main.instance.stage_tr[0].gameObject);
+		UI_main.instance.showSmallChallenge(UI_main.instance.stage_tr[0].gameObject);
 		UIEventListener.Get(step13.gameObject).onClick = endGuide1;
 		
 		playNewPlayerGuideAnim(13);

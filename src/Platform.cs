@@ -418,7 +418,7 @@ public class Platform : MonoBehaviour
 
     public void OnApplicationQuit() {
         Debug.Log("Platform OnApplicationQuit");
-        MyPrefsControl.writePlayerChsets();
+        MyPrefsControl.writePlayerChests();
         MyPrefsControl.writeLogOutTime();
         Destroy(gameObject);
         _instance = null;
@@ -439,7 +439,7 @@ public class Platform : MonoBehaviour
             }
         } else {
             if (MyGameData.isInit) {
-                MyPrefsControl.writePlayerChsets();
+                MyPrefsControl.writePlayerChests();
                 MyPrefsControl.writeLogOutTime();
             } else {
                 Debug.Log("未开始游戏 暂时无数据可写");

@@ -4,7 +4,7 @@ public class TestTest : MonoBehaviour {
     private DialogRate dialogRate;
     private DialogDailyBonus dialogDailyBonus;
     static bool isDailyBonusShowed;
-    static bool isFullScreeShowed;
+    static bool isFullScreenShowed;
     static bool isFakeLoadingHided;
     void Update() {
 
@@ -13,8 +13,8 @@ public class TestTest : MonoBehaviour {
             Platform.HideFakeLoading();
         }
 
-        if (isFakeLoadingHided && !isFullScreeShowed) {
-            isFullScreeShowed = true;
+        if (isFakeLoadingHided && !isFullScreenShowed) {
+            isFullScreenShowed = true;
             Platform.ShowFullScreenSmall();
         }
 

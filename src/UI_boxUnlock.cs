@@ -9,13 +9,13 @@ public class UI_boxUnlock : BaseDialog
     public Transform openButton;
     public Transform exit;
 
-    public static UI_boxUnlock instcance;
+    public static UI_boxUnlock instance;
 
     int slot;
 
     void Awake()
     {
-        instcance = this;
+        instance = this;
     }
 
     void Start()
@@ -75,7 +75,7 @@ public class UI_boxUnlock : BaseDialog
         {
             openBox(chest);
         }
-        MyPrefsControl.writePlayerChsets();
+        MyPrefsControl.writePlayerChests();
         MyPrefsControl.writePlayerInfo();
     }
 

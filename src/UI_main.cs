@@ -77,7 +77,7 @@ public class UI_main : MonoBehaviour
         }
         foreach (Transform tr in stage_tr)
         {
-            UIEventListener.Get(tr.gameObject).onClick = showSamllChallenge;
+            UIEventListener.Get(tr.gameObject).onClick = showSmallChallenge;
         }
         foreach (Transform tr in smallSamllChoose)
         {
@@ -168,7 +168,7 @@ public class UI_main : MonoBehaviour
     {
         foreach (PlayerItemData data in MyGameData.currentBoxItemList)
         {
-            int kind = int.Parse(MyGameData.getKindByTyoeId(data.typeId));
+            int kind = int.Parse(MyGameData.getKindByTypeId(data.typeId));
             addItemToUI(itemList[kind].Count, data, ref itemList[kind], ref itemGrid[kind]);
         }
         updateChooseType();
@@ -284,7 +284,7 @@ public class UI_main : MonoBehaviour
     /// <summary>
     /// A stage above the player's own stage shows the unlock dialog instead of its levels.
     /// </summary>
-    public void showSamllChallenge(GameObject go)
+    public void showSmallChallenge(GameObject go)
     {
         int stage = System.Array.IndexOf(stage_tr, go.transform);
         if (stage > MyGameData.stage)

@@ -89,7 +89,7 @@ public class UI_newBox : MonoBehaviour
             AssembleCenter.setItemLayer(ref boxObject, "moving");
              rewardBox.position = new Vector3(0, 0, 0);
             rewardItemList.Clear();
-            UIEventListener.Get(boxDiban.gameObject).onClick = touchReweardBox;
+            UIEventListener.Get(boxDiban.gameObject).onClick = touchRewardBox;
             isOpeningBox = true;
         }
     }  
@@ -110,7 +110,7 @@ public class UI_newBox : MonoBehaviour
             AssembleCenter.setItemLayer(ref boxObject, "moving");
             rewardBox.position = new Vector3(0, 0, 0);
             rewardItemList.Clear();
-            UIEventListener.Get(boxDiban.gameObject).onClick = touchReweardBox;
+            UIEventListener.Get(boxDiban.gameObject).onClick = touchRewardBox;
             isOpeningBox = true;
     }
 
@@ -127,7 +127,7 @@ public class UI_newBox : MonoBehaviour
     /// after 2.5 seconds; other phones show the first item's card at 2.5 seconds and its model at
     /// 2.6.
     /// </summary>
-    void touchReweardBox(GameObject gob)
+    void touchRewardBox(GameObject gob)
     {
         if (canbeTouched)
         {  
@@ -270,7 +270,7 @@ public class UI_newBox : MonoBehaviour
         itemDiban.gameObject.SetActiveRecursively(true);
         itemUI.setDialogByData(data);
         itemUI.openScale();
-        UIEventListener.Get(itemDiban.gameObject).onClick = touchReweardItem;
+        UIEventListener.Get(itemDiban.gameObject).onClick = touchRewardItem;
     }
 
     /// <summary>
@@ -403,7 +403,7 @@ public class UI_newBox : MonoBehaviour
     /// Removes the current model and card, then after 0.3 seconds shows the next queued item, or
     /// the summary once the queue is empty.
     /// </summary>
-    void touchReweardItem(GameObject gob)
+    void touchRewardItem(GameObject gob)
     {
         if (canbeTouched)
         {

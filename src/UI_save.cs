@@ -62,7 +62,7 @@ public class UI_save : MonoBehaviour
 
                 // The current car is destroyed before the blueprint's car is built, so only one
                 // assembled car exists.
-                AssembleCenter.destoryCurrentCar();
+                AssembleCenter.destroyCurrentCar();
 
                 AssembleCenter.createCarBySavedInfo(AssembleCenter.bluePrint[key]);
                 MyPrefsControl.writeBluePrints();

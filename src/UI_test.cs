@@ -37,7 +37,7 @@ public class UI_test : MonoBehaviour
                 // test and test2 differ only in cameraType, 0 or 1; both rebuild the car from the
                 // current blueprint.
                 AssembleCenter.cameraType = 0;
-                AssembleCenter.destoryCurrentCar();
+                AssembleCenter.destroyCurrentCar();
                 AssembleCenter.createCarBySavedInfo(AssembleCenter.bluePrint[AssembleCenter.currentBluePrintNum]);
 
                 // The player car is kept alive across the scene load so the test scene can drive
@@ -49,7 +49,7 @@ public class UI_test : MonoBehaviour
             {
                 Debug.Log("test2");
                 AssembleCenter.cameraType = 1;
-                AssembleCenter.destoryCurrentCar();
+                AssembleCenter.destroyCurrentCar();
                 AssembleCenter.createCarBySavedInfo(AssembleCenter.bluePrint[AssembleCenter.currentBluePrintNum]);
 
                 DontDestroyOnLoad(AssembleCenter.player);

@@ -24,7 +24,7 @@ public class UI_up : MonoBehaviour
     /// <summary>
     /// The store sits at y 5000, and the UI camera is moved there to show it.
     /// </summary>
-    private Vector3 stoerPos = new Vector3(0, 5000f, 0);
+    private Vector3 storePos = new Vector3(0, 5000f, 0);
 
     public static UI_up instance;
 
@@ -32,7 +32,7 @@ public class UI_up : MonoBehaviour
     {
         instance = this;
 
-        store.localPosition = stoerPos;
+        store.localPosition = storePos;
 
 
         //open store
@@ -51,14 +51,14 @@ public class UI_up : MonoBehaviour
 
         // Opening the store again while the camera is already there would overwrite lastPos with
         // the store position, so closeStore could not return.
-        if (uiCamera.transform.localPosition != stoerPos)
+        if (uiCamera.transform.localPosition != storePos)
         {
 
             UI_main.instance.backButton.gameObject.SetActiveRecursively(true);
 
             lastPos = uiCamera.transform.localPosition;
             Debug.Log("lastPos: " + lastPos);
-            uiCamera.transform.localPosition = stoerPos;
+            uiCamera.transform.localPosition = storePos;
 
             isOnStore = true;
 
@@ -74,13 +74,13 @@ public class UI_up : MonoBehaviour
         if (AMenu.mInstance.isYes())
             return;
 
-        if (uiCamera.transform.localPosition != stoerPos)
+        if (uiCamera.transform.localPosition != storePos)
         {
             UI_main.instance.backButton.gameObject.SetActiveRecursively(true);
 
             lastPos = uiCamera.transform.localPosition;
             Debug.Log("lastPos: " + lastPos);
-            uiCamera.transform.localPosition = stoerPos;
+            uiCamera.transform.localPosition = storePos;
 
             isOnStore = true;
             MyStoreManager.instance.onTypeChooseClick(MyStoreManager.instance.buttonGoodsType[1].gameObject);

@@ -63,7 +63,7 @@ public class WheelControler : MonoBehaviour
         wheelsControl();
     }
 
-    public void steWheelHeight(float height0)
+    public void setWheelHeight(float height0)
     {
         wheelHeight = height0;
     }

@@ -113,7 +113,7 @@ public class BattleTests : GameTest
         MyGameData.MusicOn = false;
         Load("scene_leiTai");
         Assert.False(Logged("music:"));
-        BattleControlCenter.setGameStae(BattleControlCenter.GameState.pauseState);
+        BattleControlCenter.setGameState(BattleControlCenter.GameState.pauseState);
         float played = BattleControlCenter.totalTime;
         Press("UI Root/peiJian_tuiJinQi_1", true);
         Assert.True(GameObject.Find("UI Root/peiJian_tuiJinQi_1").GetComponent<UI_battleButton>().buttonCanBeUsed);
