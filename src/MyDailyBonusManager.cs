@@ -72,7 +72,6 @@ public class MyDailyBonusManager : Dialog, OnButtonClickListener
             checkedIcon[i] = buttonBonus[i].FindChild("UI_duiHao");
             checkedIcon[i].gameObject.SetActiveRecursively(false);
             GameHelper.InitButtonClickListener(buttonBonus[i].gameObject, i, this);
-            Transform icon = buttonBonus[i].Find("light");
         }
     }
 

@@ -73,7 +73,7 @@ public class UI_battleButton : UI_myButton
 
 			this.peijianID=peijianID;
 
-            string peijianRealName = MyGameData.totalCompData[peijianID][1].ToString();
+            string peijianRealName = MyGameData.totalCompData[peijianID][1];
 
             switch (peijianID)
             {

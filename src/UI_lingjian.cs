@@ -34,13 +34,8 @@ public class UI_lingjian : MonoBehaviour {
         {
 			UnityEngine.Debug.Log("name:_"+this.name);
 
-            // The object name must parse as an integer and index MyGameData.totalCompData; any
-            // other name makes int.Parse throw.
+            // The object name must parse as an integer; any other name makes int.Parse throw.
             id = int.Parse(this.name);
-            
-			string type= MyGameData.totalCompData[id][2].ToString();
-            
-            string realName = MyGameData.totalCompData[id][1].ToString();
             
 			AssembleCenter.currentTypeID=id;
 

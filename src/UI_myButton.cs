@@ -29,6 +29,6 @@ public class UI_myButton : MonoBehaviour
 
     public void TypeChooseIconScale(Transform trMove, float duration, Vector3 scale)
     {
-        TweenScale tween = TweenScale.Begin(trMove.gameObject, duration, scale);
+        TweenScale.Begin(trMove.gameObject, duration, scale);
     }
 }

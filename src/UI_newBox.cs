@@ -282,7 +282,6 @@ public class UI_newBox : MonoBehaviour
 
         Vector3 rightAngle = new Vector3(0, 135, 0);
         Vector3 poss = Vector3.zero;
-        Vector3 scales = Vector3.one;
         float scale = 1;
 
         string rewardName = rewardItem.name;
@@ -392,8 +391,7 @@ public class UI_newBox : MonoBehaviour
                 break;
         }
         // One factor on all axes keeps the model's proportions.
-        scales = Vector3.one * scale;
-        rewardItem.transform.localScale = scales;
+        rewardItem.transform.localScale = Vector3.one * scale;
         rewardItem.transform.localPosition = poss;
         rewardItem.transform.localEulerAngles = rightAngle;
 
@@ -492,7 +490,7 @@ public class UI_newBox : MonoBehaviour
                 itemShow.setDialogByData(item_data);
                 itemShow.openScale();
 
-            }, 0.1f + 0.1f * (float)i));
+            }, 0.1f + 0.1f * i));
             
         }
 
@@ -510,7 +508,7 @@ public class UI_newBox : MonoBehaviour
 
                 dialogGoldShow.openScale();
 
-            }, 0.1f + 0.1f * (float)count));
+            }, 0.1f + 0.1f * count));
 
         }
         if (currentChest.diamond != 0)
@@ -529,7 +527,7 @@ public class UI_newBox : MonoBehaviour
 
                dialogDiamondShow.openScale();
 
-           }, 0.1f + 0.1f * (float)thisIndex));
+           }, 0.1f + 0.1f * thisIndex));
 
         }
         // Closing is allowed 0.3 seconds after the slot at count+1 appears, so a tap made while
@@ -537,7 +535,7 @@ public class UI_newBox : MonoBehaviour
         this.StartCoroutine(DelayToInvoke.DelayToInvokeDo(() =>
         {
             rewardUICouldBeClosed = true;
-        }, 0.4f + 0.1f * (float)(count + 1)));
+        }, 0.4f + 0.1f * (count + 1)));
         canbeTouched = true;
         itemUI.gameObject.SetActiveRecursively(false);
         // From here the backdrop click closes the summary and no longer advances items.

@@ -197,7 +197,7 @@ public class UI_option : BaseDialog {
     public void TypeChooseIconScale(Transform trMove, float duration, Vector3 scale)
     {
         // The tween always lasts 0.3 seconds; the duration argument is not used.
-        TweenScale ts = TweenScale.Begin(trMove.gameObject, 0.3f, scale);
+        TweenScale.Begin(trMove.gameObject, 0.3f, scale);
     }
 
 
