@@ -25,16 +25,16 @@ public class MyDailyBonusManager : Dialog, OnButtonClickListener
     /// The first-cycle tables below are indexed by day 0..6; chest values are passed to Chest as
     /// its first argument on days 1 and 6.
     /// </summary>
-    public static int[] dailyRewardGold = new int[7] { 100, 0, 200, 0, 300, 0, 500 };
-    public static int[] dailyRewardDiamond = new int[7] { 0, 0, 0, 10, 0, 30, 0 };
-    public static int[] dailyRewardChest = new int[7] { 0, 4, 0, 0, 0, 0, 6 };
+    public static int[] dailyRewardGold = new int[BONUS_ITEM_COUNT] { 100, 0, 200, 0, 300, 0, 500 };
+    public static int[] dailyRewardDiamond = new int[BONUS_ITEM_COUNT] { 0, 0, 0, 10, 0, 30, 0 };
+    public static int[] dailyRewardChest = new int[BONUS_ITEM_COUNT] { 0, 4, 0, 0, 0, 0, 6 };
     /// <summary>
     /// The "Round" tables are used once bonusGotIndex reaches 6 for display, and 7 or more when
     /// granting.
     /// </summary>
-    public static int[] dailyRewardGoldRound = new int[7] { 100, 0, 200, 0, 300, 0, 500 };
-    public static int[] dailyRewardDiamondRound = new int[7] { 0, 5, 0, 10, 0, 15, 20 };
-    public static int[] dailyRewardChestRound = new int[7] { 0, 0, 0, 0, 0, 0, 0 };
+    public static int[] dailyRewardGoldRound = new int[BONUS_ITEM_COUNT] { 100, 0, 200, 0, 300, 0, 500 };
+    public static int[] dailyRewardDiamondRound = new int[BONUS_ITEM_COUNT] { 0, 5, 0, 10, 0, 15, 20 };
+    public static int[] dailyRewardChestRound = new int[BONUS_ITEM_COUNT] { 0, 0, 0, 0, 0, 0, 0 };
 
     public static bool hasFirstShown = false;
 
@@ -52,12 +52,12 @@ public class MyDailyBonusManager : Dialog, OnButtonClickListener
         // Builds the arrays from children named UI_DAY_0..UI_DAY_6 when the inspector did not
         // supply exactly seven. Slot buttons start disabled so only today's slot can be enabled
         // later in Start.
-        if (buttonBonus == null || buttonBonus.Length != 7)
+        if (buttonBonus == null || buttonBonus.Length != BONUS_ITEM_COUNT)
         {
-            buttonBonus = new Transform[7];
-            buttonBonusBg = new Transform[7];
-            checkedIcon = new Transform[7];
-            for (int i = 0; i < 7; i++)
+            buttonBonus = new Transform[BONUS_ITEM_COUNT];
+            buttonBonusBg = new Transform[BONUS_ITEM_COUNT];
+            checkedIcon = new Transform[BONUS_ITEM_COUNT];
+            for (int i = 0; i < BONUS_ITEM_COUNT; i++)
             {
 				buttonBonus[i] = transform.FindChild("UI_DAY_" + i);
                 buttonBonus[i].GetComponent<UIButton>().enabled = false;
@@ -66,7 +66,7 @@ public class MyDailyBonusManager : Dialog, OnButtonClickListener
 
         // This loop assumes buttonBonusBg and checkedIcon already hold seven entries, which the
         // block above ensures only when it ran.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < BONUS_ITEM_COUNT; i++)
         {
             buttonBonusBg[i] = buttonBonus[i].FindChild("UI_kaiShiJieMian_DAY_1");
             checkedIcon[i] = buttonBonus[i].FindChild("UI_duiHao");
@@ -135,7 +135,7 @@ public class MyDailyBonusManager : Dialog, OnButtonClickListener
             buttonBonus[5].Find("UI_kaiShiJieMian_DAY_jiangLi/Label_shuLiang").GetComponent<UILabel>().text = "" + dailyRewardDiamondRound[5];
         }
         // Resizes every reward icon to its sprite's native size after the sprite swaps above.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < BONUS_ITEM_COUNT; i++)
         {
             buttonBonus[i].Find("UI_kaiShiJieMian_DAY_jiangLi").gameObject.GetComponent<UISprite>().MakePixelPerfect();
         }
@@ -146,8 +146,8 @@ public class MyDailyBonusManager : Dialog, OnButtonClickListener
         // gives 2, so days 0..2 are ticked.
         if (bonusIndex == -1)
         {
-            bonusGotIndex = bonusGotIndex % 7;
-            for (int i = 0; i < 7; i++)
+            bonusGotIndex = bonusGotIndex % BONUS_ITEM_COUNT;
+            for (int i = 0; i < BONUS_ITEM_COUNT; i++)
             {
                 ChangeButtonSpriteName(buttonBonus[i].gameObject, i > bonusGotIndex ? bgTomorrow : bgYesterday);
                 checkedIcon[i].gameObject.SetActiveRecursively(i > bonusGotIndex ? false : true);
@@ -157,16 +157,16 @@ public class MyDailyBonusManager : Dialog, OnButtonClickListener
 
         // Wraps the count into a slot, e.g. 10 becomes 3. The range check then guards against a
         // negative count other than -1.
-        bonusIndex = bonusIndex % 7;
+        bonusIndex = bonusIndex % BONUS_ITEM_COUNT;
 
-        if (bonusIndex >= 0 && bonusIndex < 7)
+        if (bonusIndex >= 0 && bonusIndex < BONUS_ITEM_COUNT)
         {
             ChangeButtonSpriteName(buttonBonus[bonusIndex].gameObject, bgToday);
             buttonBonus[bonusIndex].GetComponent<UIButton>().enabled = true;
         }
 
         // Slots before today are marked collected; slots after it are upcoming.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < BONUS_ITEM_COUNT; i++)
         {
             if (i != bonusIndex)
             {
@@ -192,12 +192,12 @@ public class MyDailyBonusManager : Dialog, OnButtonClickListener
         if (buttonId >= 0 && buttonId < buttonBonus.Length && bonusIndex >= 0)
         {
             AudioController.instance.play(AudioType.s_coin);
-            buttonBonus[bonusIndex % 7].GetComponent<UIButton>().enabled = false;
-            ChangeButtonSpriteName(buttonBonus[bonusIndex % 7].gameObject, bgYesterday);
-            checkedIcon[bonusIndex % 7].gameObject.SetActiveRecursively(true);
+            buttonBonus[bonusIndex % BONUS_ITEM_COUNT].GetComponent<UIButton>().enabled = false;
+            ChangeButtonSpriteName(buttonBonus[bonusIndex % BONUS_ITEM_COUNT].gameObject, bgYesterday);
+            checkedIcon[bonusIndex % BONUS_ITEM_COUNT].gameObject.SetActiveRecursively(true);
             // The first-cycle table is indexed by bonusIndex directly, which is already reduced to
             // 0..6 in Start.
-            if (bonusGotIndex < 7)
+            if (bonusGotIndex < BONUS_ITEM_COUNT)
             {
                 int GetgoldCount = dailyRewardGold[bonusIndex];
                 int GetDiamondCount = dailyRewardDiamond[bonusIndex];
@@ -217,7 +217,7 @@ public class MyDailyBonusManager : Dialog, OnButtonClickListener
             }
             else
             {
-                int Round = bonusIndex % 7;
+                int Round = bonusIndex % BONUS_ITEM_COUNT;
                 int GetgoldCount = dailyRewardGoldRound[Round];
                 int GetDiamondCount = dailyRewardDiamondRound[Round];
                 MyGameData.addMoney(GetgoldCount);
